@@ -1,0 +1,61 @@
+using UnityEngine;
+
+public class ImBanner : MonoBehaviour
+{
+	[SerializeField]
+	private string strAndroidMediaID;
+
+	[SerializeField]
+	private string strAndroidSpotID;
+
+	[SerializeField]
+	private string striOSMediaID;
+
+	[SerializeField]
+	private string striOSSpotID;
+
+	[SerializeField]
+	private string strPublisheId = "YOUR_PUBLISHER_ID";
+
+	private int iBannerIssueId;
+	private string strMediaID;
+	private string strSpotID;
+	
+	void Awake() 
+	{
+		DontDestroyOnLoad(gameObject);
+		// Both platforms use the Android IDs; the iOS fields are never read here.
+		strMediaID = strAndroidMediaID;
+		strSpotID = strAndroidSpotID;
+		setBannerData();
+		setBannerShowActive(true);
+	}
+
+	void setBannerData()
+	{
+		// Registering needs all three IDs; with any empty, no banner is shown and the issue ID
+		// stays 0.
+		if (strPublisheId.Length > 0 && strMediaID.Length > 0 && strSpotID.Length > 0)
+		{
+			IMobileSdkAdsUnityPlugin.registerInline(strPublisheId, strMediaID, strSpotID);
+
+            IMobileSdkAdsUnityPlugin.start(strSpotID);
+
+			iBannerIssueId = IMobileSdkAdsUnityPlugin.show(
+				strSpotID,
+				IMobileSdkAdsUnityPlugin.AdType.Inline,
+				IMobileSdkAdsUnityPlugin.AdAlignPosition.Center,
+				IMobileSdkAdsUnityPlugin.AdValignPosition.Top
+				);
+        }
+	}
+
+	public void setBannerShowActive(bool bActive)
+	{
+        // An issue ID of 0 means no banner was created, so visibility calls are skipped.
+        if (iBannerIssueId != 0)
+        {
+            IMobileSdkAdsUnityPlugin.setVisibility(iBannerIssueId, bActive);
+        }
+	}
+}
