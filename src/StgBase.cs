@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using MyLibrary.MyDataType;
+using static MyLibrary.MyDataType;
 using MyLibrary;
 
 public class StgBase : MonoBehaviour {
