@@ -21,7 +21,7 @@ namespace Example
 				if (Tables.Scenes.TryGetValue(name, out Action build)) build();
 				else Engine.Error("no scene named " + name);
 			};
-			Engine.PrefabBuilder = path => Tables.Prefabs.TryGetValue(path, out Func<GameObject> build) ? build() : null;
+			Engine.PrefabBuilder = path => Tables.Prefabs.TryGetValue(path, out Func<GameObject> build) ? build() : Tables.Default(path);
 			// A tween that the missing art would carry waits until the code plays it.
 			Engine.PlaceholderAdded = c => { if (c is UITweener) ((UITweener)c).enabled = false; };
 			Application.LoadLevel("LoadScene");

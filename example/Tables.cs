@@ -21,6 +21,7 @@ namespace Example
 
 		static partial void AddMenus();
 		static partial void AddGame();
+		static partial void AddStg12();
 		static partial void AddStg34();
 		static partial void AddStg56();
 		static partial void AddStg7();
@@ -33,6 +34,7 @@ namespace Example
 			AddBoot();
 			AddMenus();
 			AddGame();
+			AddStg12();
 			AddStg34();
 			AddStg56();
 			AddStg7();

@@ -1,0 +1,169 @@
+// The game scene and the prefabs every stage shares (StgBase, Item, GameMng): the stage titles,
+// the monster effects, the gallery cut-ins and the Bg7 water. The stages' own prefabs are in
+// Tables.Stg*.cs.
+using System;
+using UnityEngine;
+using static Example.Host;
+using Target = MyLibrary.MyDataType.EnumBtnTarget;
+
+namespace Example
+{
+	public static partial class Tables
+	{
+		/// <summary>A prefab path nobody wrote a table row for: a blank placeholder with the tag the clean-up code finds it by.</summary>
+		public static GameObject Default(string path)
+		{
+			string name = path.Substring(path.LastIndexOf('/') + 1);
+			GameObject go = Blank(name);
+			if (path.StartsWith("Game/ZmItem/")) go.tag = "ZmItem";
+			else if (name.Contains("Zm")) go.tag = "ZmView";
+			else if (path.StartsWith("Game/Bg")) go.tag = "DestroyViewChg";
+			return go;
+		}
+
+		/// <summary>A blank prefab tagged for removal with its room.</summary>
+		public static GameObject RoomPrefab(string path)
+		{
+			GameObject go = Default(path);
+			go.tag = "DestroyViewChg";
+			return go;
+		}
+
+		static partial void AddGame()
+		{
+			Scenes["GameScene"] = () =>
+			{
+				GameObject root = UiRoot("Panel1").transform.parent.gameObject;
+				GameMng game = Manager<GameMng>("GameMng");
+				game.goPanel1 = GameObject.Find("Panel1");
+				game.goPanel1.AddComponent<TweenPosition>().enabled = false;
+				game.goPanel1.AddComponent<AudioSource>();
+				game.goPanel2 = Obj("Panel2", root);
+				game.goPanel3 = Obj("Panel3", root);
+				game.goPanel4 = Obj("Panel4", root);
+				game.goPanel5 = Obj("Panel5(Etc)", root);
+
+				// The talk window, its icon and full-body picture.
+				GameObject window = Obj("Window", game.goPanel3);
+				Obj("Tap", window).AddComponent<BtnMng>();
+				Obj("IconLabel", window).AddComponent<UILabel>();
+				Obj("FullLabel", window).AddComponent<UILabel>();
+				GameObject icon = Obj("Icon", game.goPanel3);
+				icon.AddComponent<UISprite>();
+				Obj("Face", icon).AddComponent<UISprite>();
+				GameObject full = Obj("FullBody", game.goPanel3);
+				Obj("Face", full).AddComponent<UISprite>();
+				Obj("TalkTapEmpty", game.goPanel3);
+
+				// The footer: the arrows and back buttons, spirit sight and the move buttons.
+				GameObject footer = Obj("Footer", game.goPanel4);
+				game.c_Footer = new MyLibrary.MyDataType.c_ViewChgType
+				{
+					goLeft = FooterButton("Left", footer),
+					goRight = FooterButton("Right", footer),
+					goBackLeft = FooterButton("BackLeft", footer),
+					goBackRight = FooterButton("BackRight", footer)
+				};
+				game.goReishi = Button("Reishi", footer, Target.SceneManager, "setReishiStart");
+				game.goReishi.AddComponent<UISprite>().spriteName = "button_eye1";
+				game.goReishiEffect = Obj("ReishiEffect", game.goPanel2);
+				game.goReishiEffect.SetActive(false);
+				// The move buttons: the stages bind what they send, or a scene button sends it (`send setBg N`).
+				game.goBg2MoveBtn = Obj("Bg2MoveBtn", game.goPanel2);
+				foreach (string room in new[] { "4", "6", "7" }) Obj("Bg" + room + "Move", game.goBg2MoveBtn).AddComponent<BtnMng>();
+				game.goBg8MoveBtn = Obj("Bg8MoveBtn", game.goPanel2);
+				game.goBg9MoveBtn = Obj("Bg9MoveBtn", game.goPanel2);
+				game.goBg4MoveBtn = Obj("Bg4MoveBtn", game.goPanel2);
+				game.goBg6MoveBtn = Obj("Bg6MoveBtn", game.goPanel2);
+				Button("TitleBtn", footer, Target.AppManager, "setSceneMove", "GameToTitle");
+
+				game.goAllNotActive = Obj("AllNotActive", game.goPanel5);
+				game.goAllNotActive.SetActive(false);
+				game.goItemIconNotActive = Obj("ItemIconNotActive", game.goPanel4);
+				game.goItemIconNotActive.SetActive(false);
+				game.iArrFirsrView = new[] { 2, 2, 2, 2, 2, 2, 2 };
+				game.fReishiTime = 10f;
+				Mist(game, game.goPanel1);
+
+				Item item = game.gameObject.AddComponent<Item>();
+				item.strArrItemHave = new[] { "", "", "", "" };
+				item.iArrItemChoice = new int[4];
+				item.goArrItemIcon = new GameObject[4];
+				item.goItemIconParrent = Obj("ItemIcons", game.goPanel4);
+				item.goItemIconPrefab = Prefab("ItemIcon");
+
+				GameObject youkai = Blank("YoukaiSE", game.gameObject);
+				game.GetComponent<AudioMng>().asYoukaiSE = youkai.AddComponent<AudioSource>();
+			};
+
+			// An item icon: its sprite, its button (bound by Item) and the Choice frame.
+			Prefabs["ItemIcon"] = () =>
+			{
+				GameObject go = Blank("ItemIcon");
+				go.AddComponent<UISprite>();
+				go.AddComponent<BtnMng>();
+				Obj("Choice", go).SetActive(false);
+				return go;
+			};
+
+			// The stage title fades in and out; its end starts the stage.
+			for (int n = 1; n <= 7; n++)
+				Prefabs["Game/StgTitle/StgTitle" + n] = () =>
+				{
+					GameObject go = Blank("StgTitle");
+					Tween<TweenAlpha>(go, 2f, go.AddComponent<StgTitle>().setAlphaEnd, true);
+					return go;
+				};
+
+			// The flash a monster appears with: its fade's end calls startTwa.
+			Prefabs["Game/Monster/YoukaiAppearFlush"] = () =>
+			{
+				GameObject go = Blank("YoukaiAppearFlush");
+				go.AddComponent<UISprite>();
+				YoukaiAppearFlush flush = go.AddComponent<YoukaiAppearFlush>();
+				TweenAlpha twa = Tween<TweenAlpha>(go, 0.5f, flush.startTwa, true);
+				Set(flush, "twaThis", twa);
+				return go;
+			};
+
+			// The drawer water: it plays by itself; Bg7Water wires its end.
+			Prefabs["Game/Bg7/Bg7Water"] = () =>
+			{
+				GameObject go = RoomPrefab("Game/Bg7/Bg7Water");
+				Bg7Water water = go.AddComponent<Bg7Water>();
+				Set(water, "twaWater", Tween<TweenAlpha>(go, 1f, null, true));
+				return go;
+			};
+
+			// The gallery cut-ins, one to three pictures sliding through, tagged for StgBase's clean-up.
+			foreach (string cutIn in new[] { "Stg1Bg8CutIn", "Stg1Bg1CutIn", "Stg2Nurikabe", "Stg2Azukiarai", "Stg3Mokumokuren",
+				"Stg3Turube", "Stg3Nurari", "Stg3Aburasumasi", "Stg4Bg3", "Stg4Noppera", "Stg5Yukionna", "Stg5Bg5", "Stg5Bg6",
+				"Stg5Onibi", "Stg6Miage", "Stg6Wa", "Stg6Kanbari", "Stg7Bg4", "Stg7Buruburu", "Stg7Gyuuki" })
+			{
+				string name = cutIn;
+				int pictures = name == "Stg4Bg3" ? 3 : name == "Stg5Bg5" || name == "Stg5Bg6" || name == "Stg7Bg4" ? 2 : 1;
+				Prefabs["Game/GalleryCutIn/" + name] = () =>
+				{
+					GameObject go = Blank(name, null, "GalleryCutIn");
+					GalleryGetCutIn cut = go.AddComponent<GalleryGetCutIn>();
+					Set(cut, "iCutInNum", pictures);
+					for (int i = 1; i <= 3; i++)
+					{
+						Set(cut, "twpCutIn" + i, Tween<TweenPosition>(Blank("CutIn" + i, go), 1f));
+					}
+					Set(cut, "twaGetString", Tween<TweenAlpha>(Blank("GalleryGet", go), 1f));
+					Set(cut, "twaCompString", Tween<TweenAlpha>(Blank("GalleryComp", go), 1f));
+					return go;
+				};
+			}
+		}
+
+		static GameObject FooterButton(string name, GameObject footer)
+		{
+			GameObject go = Obj(name, footer);
+			go.AddComponent<BtnMng>();
+			go.AddComponent<UIPlaySound>();
+			return go;
+		}
+	}
+}
