@@ -237,7 +237,8 @@ namespace UnityEngine
 				timers.Remove(t);
 				if (!t.owner.destroyed) Invoke(t.owner, t.method, null, false);
 			}
-			foreach (Routine r in routines.ToList())
+			// Unity resumes waiting coroutines in order of wake time, then of when they began to wait.
+			foreach (Routine r in routines.OrderBy(r => r.wakeAt).ToList())
 				if (!r.stopped && r.wakeFrame <= FrameCount && r.wakeAt <= Time.time + 1e-4f) Step(r);
 			routines.RemoveAll(r => r.stopped);
 			EndOfFrame();
@@ -331,6 +332,8 @@ namespace UnityEngine
 			WaitForSeconds w = r.body.Current as WaitForSeconds;
 			r.wakeAt = w != null ? Time.time + w.seconds : 0f;
 			r.wakeFrame = FrameCount + 1;
+			routines.Remove(r);
+			routines.Add(r);
 		}
 
 		// ---- Instantiate ------------------------------------------------------------------------
