@@ -15,7 +15,8 @@ namespace Example
 		{
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			GameObject go = Blank(name);
-			if (path.StartsWith("Game/ZmItem/")) go.tag = "ZmItem";
+			if (path.StartsWith("Game/Bg/")) go.tag = "BgScript";
+			else if (path.StartsWith("Game/ZmItem/")) go.tag = "ZmItem";
 			else if (name.Contains("Zm")) go.tag = "ZmView";
 			else if (path.StartsWith("Game/Bg")) go.tag = "DestroyViewChg";
 			return go;
