@@ -1481,7 +1481,7 @@ public class Stg6 : StgBase
 
             if (!gcItem.chkTargetItemGet("Aube5"))
             {
-                goTmp = GameObject.Find("Bg7Stg6Aube5(Clone)").gameObject;
+                goTmp = GameObject.Find("Bg7Stg6Aube5(Clone)");
                 Destroy(goTmp);
             }
 
