@@ -56,7 +56,7 @@ public class KaisouFlash : MonoBehaviour {
 		if(!bFirstAlpha)
 		{
 			bFirstAlpha = true;
-			gcStg.SendMessage("setKaisouStart");
+			gcStg.SendMessage("setKaisouStartOpt");
 
 			StartCoroutine("scKaisouStartTweenAlphaEnd");
 		}
@@ -65,10 +65,10 @@ public class KaisouFlash : MonoBehaviour {
 	// TweenAlpha終了待機
 	IEnumerator scKaisouStartTweenAlphaEnd()
 	{
-		// After a 0.1 second wait, setKaisouStart is sent a second time.
+		// After a 0.1 second wait, setKaisouStartOpt is sent a second time.
 		yield return new WaitForSeconds(0.1f);
 
-		gcStg.SendMessage("setKaisouStart");
+		gcStg.SendMessage("setKaisouStartOpt");
 
 	}
 }
