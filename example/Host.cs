@@ -66,7 +66,8 @@ namespace Example
 			GameObject go = parts[0].Contains("/") ? GameObject.Find(parts[0])
 				: Engine.Live().Where(g => g.name == parts[0] && g.activeInHierarchy).Skip(n - 1).FirstOrDefault();
 			if (go == null) throw new ArgumentException("nothing active named " + target);
-			if (!Engine.SendMessage(go, "OnClick", null, false, false)) Engine.Print("(" + target + " takes no tap)");
+			// As NGUI's raycast: an object whose collider is off takes no tap.
+			if (go.GetComponents<Collider>().Any(c => !c.enabled) || !Engine.SendMessage(go, "OnClick", null, false, false)) Engine.Print("(" + target + " takes no tap)");
 			Engine.Frame();
 		}
 
