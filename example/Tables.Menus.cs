@@ -21,7 +21,56 @@ namespace Example
 				Button("TitleBtn", panel, Target.AppManager, "setSceneMove", "TitleScene");
 			};
 
+			// Stage select: StgSelectMng lays out the stage buttons and locks; the back button goes home.
+			Scenes["StgSelectScene"] = () =>
+			{
+				GameObject panel = UiRoot();
+				Manager<StgSelectMng>("StgSelectMng");
+				Button("BackBtn", panel, Target.AppManager, "setSceneMove", "TitleScene");
+			};
+			for (int n = 1; n <= 7; n++)
+			{
+				string stage = n.ToString();
+				Prefabs["StgSelect/Stg" + stage] = () => PrefabButton("Stg" + stage, Target.AppManager, "setSceneMove", "GameScene", stage);
+			}
+			Prefabs["StgSelect/Lock"] = () => Blank("Lock");
+
+			// The gallery: a list of icons (one per unlocked picture), its title and back button; an
+			// icon opens the picture, and the picture closes itself when tapped.
+			Scenes["GalleryScene"] = () =>
+			{
+				GameObject panel = UiRoot();
+				GalleryMng gallery = Manager<GalleryMng>("GalleryMng");
+				Set(gallery, "goIconParrent", Obj("Icons", panel));
+				Set(gallery, "goTitle", Obj("Title", panel));
+				Set(gallery, "goBackBtn", Button("BackBtn", panel, Target.AppManager, "setSceneMove", "TitleScene"));
+				Set(gallery, "strResPath", "Gallery/");
+				Set(gallery, "strResDetailPath", "Gallery/");
+			};
+			for (int n = 1; n <= 25; n++)
+			{
+				string number = n.ToString();
+				Prefabs["Gallery/GalleryIcon" + number] = () => PrefabButton("GalleryIcon" + number, Target.SceneManager, "setGalleryDetail", number);
+				Prefabs["Gallery/Detail" + number] = () =>
+				{
+					GameObject go = PrefabButton("Detail" + number, Target.SceneManager, "disGalleryDetail");
+					go.tag = "GalleryDetail";
+					return go;
+				};
+			}
+
 			AddEnding();
+		}
+
+		/// <summary>A prefab that is a button: a blank picture whose BtnMng sends the method.</summary>
+		static GameObject PrefabButton(string name, Target target, string method, params string[] args)
+		{
+			GameObject go = Blank(name);
+			BtnMng bm = go.AddComponent<BtnMng>();
+			bm.BtnTarget = target;
+			bm.strFuncName = method;
+			bm.strArrArg = args;
+			return go;
 		}
 
 		// The ending: EndingMng builds everything under Panel and wires its tweens' ends itself;
