@@ -10,14 +10,15 @@ namespace Example
 {
 	public static partial class Tables
 	{
-		/// <summary>A prefab path nobody wrote a table row for: a blank placeholder with the tag the clean-up code finds it by.</summary>
+		/// <summary>A prefab path nobody wrote a table row for: a blank placeholder with the tag the clean-up code finds it by.
+		/// The backgrounds (Game/Bg/BgN) carry none: setBg destroys the old one itself.</summary>
 		public static GameObject Default(string path)
 		{
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			GameObject go = Blank(name);
 			if (path.StartsWith("Game/ZmItem/")) go.tag = "ZmItem";
 			else if (name.Contains("Zm")) go.tag = "ZmView";
-			else if (path.StartsWith("Game/Bg")) go.tag = "DestroyViewChg";
+			else if (path.StartsWith("Game/Bg") && !path.StartsWith("Game/Bg/")) go.tag = "DestroyViewChg";
 			return go;
 		}
 
@@ -68,10 +69,13 @@ namespace Example
 				game.goReishi.AddComponent<UISprite>().spriteName = "button_eye1";
 				game.goReishiEffect = Obj("ReishiEffect", game.goPanel2);
 				game.goReishiEffect.SetActive(false);
-				// The move buttons: the stages bind what they send, or a scene button sends it (`send setBg N`).
+				// The move buttons: the stages bind what they send, or the scene's binding sends it
+				// (Bg2's arrow to room 4, Bg2's arrow to the Bg8 door, Bg8's arrow back to Bg2).
 				game.goBg2MoveBtn = Obj("Bg2MoveBtn", game.goPanel2);
-				foreach (string room in new[] { "4", "6", "7" }) Obj("Bg" + room + "Move", game.goBg2MoveBtn).AddComponent<BtnMng>();
-				game.goBg8MoveBtn = Obj("Bg8MoveBtn", game.goPanel2);
+				Button("Bg4Move", game.goBg2MoveBtn, Target.SceneManager, "setBg", "4");
+				Button("Bg6Move", game.goBg2MoveBtn, Target.SceneManager, "setBg", "8", "6");
+				Obj("Bg7Move", game.goBg2MoveBtn).AddComponent<BtnMng>();
+				game.goBg8MoveBtn = Button("Bg8MoveBtn", game.goPanel2, Target.SceneManager, "setBg", "2");
 				game.goBg9MoveBtn = Obj("Bg9MoveBtn", game.goPanel2);
 				game.goBg4MoveBtn = Obj("Bg4MoveBtn", game.goPanel2);
 				game.goBg6MoveBtn = Obj("Bg6MoveBtn", game.goPanel2);
