@@ -44,7 +44,7 @@ namespace Example
 				game.goPanel4 = Obj("Panel4", root);
 				game.goPanel5 = Obj("Panel5(Etc)", root);
 
-				// The talk window, its icon and full-body picture.
+				// The talk window, its icon and full-body picture: hidden until a talk shows them.
 				GameObject window = Obj("Window", game.goPanel3);
 				Obj("Tap", window).AddComponent<BtnMng>();
 				Obj("IconLabel", window).AddComponent<UILabel>();
@@ -54,7 +54,9 @@ namespace Example
 				Obj("Face", icon).AddComponent<UISprite>();
 				GameObject full = Obj("FullBody", game.goPanel3);
 				Obj("Face", full).AddComponent<UISprite>();
-				Obj("TalkTapEmpty", game.goPanel3);
+				foreach (GameObject part in new[] { window, window.transform.FindChild("IconLabel").gameObject, window.transform.FindChild("FullLabel").gameObject,
+					icon, icon.transform.FindChild("Face").gameObject, full, full.transform.FindChild("Face").gameObject, Obj("TalkTapEmpty", game.goPanel3) })
+					part.SetActive(false);
 
 				// The footer: the arrows and back buttons, spirit sight and the move buttons.
 				GameObject footer = Obj("Footer", game.goPanel4);
