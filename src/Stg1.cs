@@ -597,7 +597,7 @@ public class Stg1 : StgBase
 			Destroy(goTmp);
 			goTmp = null;
 		} else {
-			if (iNowBgNum == 8) {
+			if (iNowBgNum == 8 && gcGame.iBg2MoveNum == 4) {
 				goLanternLeft.GetComponent<TweenAlpha>().enabled = true;
 			}
 		}
