@@ -17,6 +17,7 @@ namespace Example
 			GameObject go = Blank(name);
 			if (path.StartsWith("Game/ZmItem/")) go.tag = "ZmItem";
 			else if (name.Contains("Zm")) go.tag = "ZmView";
+			else if (path.StartsWith("Game/Bg/")) go.tag = "BgScript";
 			else if (path.StartsWith("Game/Bg")) go.tag = "DestroyViewChg";
 			return go;
 		}
