@@ -15,9 +15,6 @@ namespace Example
 			Prefabs["Game/Bg4/Bg4Stg7Dokuro"] = () =>
 			{
 				GameObject go = RoomPrefab("Game/Bg4/Bg4Stg7Dokuro");
-				go.AddComponent<UISprite>();
-				Tween<TweenAlpha>(go, 2f);
-				go.AddComponent<Animator>();
 				GameObject head = Blank("Head", go);
 				Tween<TweenPosition>(head, 1f);
 				head.AddComponent<DokuroHead>();
@@ -30,7 +27,6 @@ namespace Example
 			Prefabs["Game/Bg10/Bg10Stg7Flash"] = () =>
 			{
 				GameObject go = RoomPrefab("Game/Bg10/Bg10Stg7Flash");
-				go.AddComponent<UISprite>();
 				Tween<TweenColor>(go, 1f, go.AddComponent<Stg7SlushFlush>().twcEnd, true);
 				return go;
 			};
@@ -43,7 +39,6 @@ namespace Example
 				for (int i = 1; i <= 8; i++)
 				{
 					GameObject fire = Blank("Fire" + i, go);
-					fire.AddComponent<UISprite>();
 					Tween<TweenAlpha>(fire, 1f);
 					fire.SetActive(false);
 				}

@@ -45,6 +45,8 @@ namespace Tests
 			BootReplay();
 			PlayToTheEndOfTheClosingTalk(book: true);
 			Moves("stg7-true.txt");
+			Assert.Contains("\"stg7 #128\"", Run("send tapEntranceDoor", "show"));	// not without Sayo
+			Run("tap Tap");
 			Moves("stg7-rescue.txt");
 			Run("wait 4.6");
 			Assert.Equal("EndingScene", Engine.SceneName);
