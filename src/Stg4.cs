@@ -712,7 +712,7 @@ public class Stg4 : StgBase
             if (bNew)
             {
                 // A new gallery entry keeps the appear sound for 4 s to cover the gallery cut-in.
-                this.gcAudio.stopYoukaiAppearSE(4f);
+                this.gcAudio.stopYoukaiAppearSE(4f, false);
                 this.gcPP.chkPPGalleryComp();
 
                 this.setGalleyCutIn("Stg4Bg3");
@@ -974,7 +974,7 @@ public class Stg4 : StgBase
             // Both branches wait 1 s; only the non-gallery branch re-enables input here.
             if (bNew)
             {
-                this.gcAudio.stopYoukaiAppearSE(4f);
+                this.gcAudio.stopYoukaiAppearSE(4f, false);
                 yield return new WaitForSeconds(1f);
                 this.gcPP.chkPPGalleryComp();
 
