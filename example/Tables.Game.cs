@@ -126,6 +126,15 @@ namespace Example
 				return go;
 			};
 
+			// The underfloor zoom: the sake and the stone that the stages hide, and Stg3 finds by name.
+			Prefabs["Game/Bg3/BgZm3UnderFloor"] = () =>
+			{
+				GameObject go = Default("Game/Bg3/BgZm3UnderFloor");
+				Blank("Sake", go);
+				Blank("Ishi", go);
+				return go;
+			};
+
 			// The drawer water: it plays by itself; Bg7Water wires its end.
 			Prefabs["Game/Bg7/Bg7Water"] = () =>
 			{
