@@ -1,7 +1,6 @@
 // Stand-in for the Adfurikun ad SDK (AdfurikunUtility, the component that shows its interstitial
 // ads). No ad is shown: each call prints one line and is kept, so a run or a test can see what the
 // game asked for.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -44,6 +43,6 @@ public class AdfurikunUtility : MonoBehaviour
 		r.objectName = obj != null ? obj.name : null;
 		r.adIndex = adIndex;
 		intersAdRequests.Add(r);
-		Console.WriteLine("[Adfurikun] showIntersAd index=" + adIndex + " object=" + r.objectName);
+		Engine.Print("[Adfurikun] showIntersAd index=" + adIndex + " object=" + r.objectName);
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the AdLantis ad SDK (AdLantis.AdSdk.AdlantisInterstitialNative, its interstitial
 // ad). No ad is shown: each call prints one line and is kept, so a run or a test can see what the
 // game asked for.
-using System;
 
 namespace AdLantis.AdSdk
 {
@@ -30,13 +29,13 @@ namespace AdLantis.AdSdk
 		{
 			Instance.publisherId = publisherId;
 			Instance.gameObjectName = gameObjectName;
-			Console.WriteLine("[AdLantis] initWithPublisherId id=" + publisherId + " object=" + gameObjectName);
+			UnityEngine.Engine.Print("[AdLantis] initWithPublisherId id=" + publisherId + " object=" + gameObjectName);
 		}
 
 		public void Show()
 		{
 			showCount++;
-			Console.WriteLine("[AdLantis] Show interstitial id=" + publisherId
+			UnityEngine.Engine.Print("[AdLantis] Show interstitial id=" + publisherId
 				+ (publisherId == null ? " (not initialised)" : ""));
 		}
 

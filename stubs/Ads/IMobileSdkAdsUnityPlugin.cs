@@ -2,7 +2,6 @@
 // No ad is shown: each call prints one line and is kept (registered spots, ad views and their
 // visibility, full-screen shows), so a run or a test can see what the game asked for. The enum
 // members are spelled exactly as the game spells them, both spellings where two files differ.
-using System;
 using System.Collections.Generic;
 
 public class IMobileIconParams
@@ -79,20 +78,20 @@ public class IMobileSdkAdsUnityPlugin
 	{
 		float d = density > 0f ? density : 1f;
 		int result = (int)(px / d);
-		Console.WriteLine("[i-mobile] getDensitySizePub " + px + " -> " + result);
+		UnityEngine.Engine.Print("[i-mobile] getDensitySizePub " + px + " -> " + result);
 		return result;
 	}
 
 	public static void registerInline(string publisherId, string mediaId, string spotId)
 	{
 		Register(publisherId, mediaId, spotId, false);
-		Console.WriteLine("[i-mobile] registerInline publisher=" + publisherId + " media=" + mediaId + " spot=" + spotId);
+		UnityEngine.Engine.Print("[i-mobile] registerInline publisher=" + publisherId + " media=" + mediaId + " spot=" + spotId);
 	}
 
 	public static void registerFullScreen(string publisherId, string mediaId, string spotId)
 	{
 		Register(publisherId, mediaId, spotId, true);
-		Console.WriteLine("[i-mobile] registerFullScreen publisher=" + publisherId + " media=" + mediaId + " spot=" + spotId);
+		UnityEngine.Engine.Print("[i-mobile] registerFullScreen publisher=" + publisherId + " media=" + mediaId + " spot=" + spotId);
 	}
 
 	static void Register(string publisherId, string mediaId, string spotId, bool fullScreen)
@@ -109,7 +108,7 @@ public class IMobileSdkAdsUnityPlugin
 	{
 		Spot s = Find(spotId);
 		if (s != null) s.started = true;
-		Console.WriteLine("[i-mobile] start spot=" + spotId + Note(s));
+		UnityEngine.Engine.Print("[i-mobile] start spot=" + spotId + Note(s));
 	}
 
 	/// <summary>Shows a full-screen ad of the spot.</summary>
@@ -117,7 +116,7 @@ public class IMobileSdkAdsUnityPlugin
 	{
 		Spot s = Find(spotId);
 		if (s != null) s.fullScreenShows++;
-		Console.WriteLine("[i-mobile] show full-screen spot=" + spotId + Note(s));
+		UnityEngine.Engine.Print("[i-mobile] show full-screen spot=" + spotId + Note(s));
 	}
 
 	public static int show(string spotId, AdType type, int left, int top)
@@ -130,7 +129,7 @@ public class IMobileSdkAdsUnityPlugin
 		AdView v = NewView(spotId, type, iconParams);
 		v.left = left;
 		v.top = top;
-		Console.WriteLine("[i-mobile] show spot=" + spotId + " type=" + type + " left=" + left + " top=" + top
+		UnityEngine.Engine.Print("[i-mobile] show spot=" + spotId + " type=" + type + " left=" + left + " top=" + top
 			+ (iconParams != null ? " " + iconParams : "") + " -> view " + v.id + Note(Find(spotId)));
 		return v.id;
 	}
@@ -146,7 +145,7 @@ public class IMobileSdkAdsUnityPlugin
 		v.aligned = true;
 		v.align = align;
 		v.valign = valign;
-		Console.WriteLine("[i-mobile] show spot=" + spotId + " type=" + type + " align=" + align + " valign=" + valign
+		UnityEngine.Engine.Print("[i-mobile] show spot=" + spotId + " type=" + type + " align=" + align + " valign=" + valign
 			+ (iconParams != null ? " " + iconParams : "") + " -> view " + v.id + Note(Find(spotId)));
 		return v.id;
 	}
@@ -168,11 +167,11 @@ public class IMobileSdkAdsUnityPlugin
 		if (views.TryGetValue(adViewId, out v))
 		{
 			v.visible = visible;
-			Console.WriteLine("[i-mobile] setVisibility view=" + adViewId + " " + (visible ? "shown" : "hidden"));
+			UnityEngine.Engine.Print("[i-mobile] setVisibility view=" + adViewId + " " + (visible ? "shown" : "hidden"));
 		}
 		else
 		{
-			Console.WriteLine("[i-mobile] setVisibility view=" + adViewId + " " + (visible ? "shown" : "hidden") + " (no such view)");
+			UnityEngine.Engine.Print("[i-mobile] setVisibility view=" + adViewId + " " + (visible ? "shown" : "hidden") + " (no such view)");
 		}
 	}
 
