@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class AdfurikunUtility : MonoBehaviour
 {
-	/// <summary>The live utility, set when it wakes.</summary>
+	/// <summary>The live utility, set when it wakes; it outlives scene loads, as the banner it serves does.</summary>
 	public static AdfurikunUtility instance;
 
 	/// <summary>One showIntersAd call.</summary>
@@ -29,6 +29,7 @@ public class AdfurikunUtility : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
+		DontDestroyOnLoad(gameObject);
 	}
 
 	void OnDestroy()
