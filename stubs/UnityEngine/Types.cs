@@ -138,6 +138,13 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
+		/// <summary>Plays the clip each time the source is enabled (Unity's default); disabling stops it.</summary>
+		public bool playOnAwake { get; set; } = true;
+		public new bool enabled
+		{
+			get { return base.enabled; }
+			set { if (value == base.enabled) return; base.enabled = value; if (!value) Stop(); else if (playOnAwake) Play(); }
+		}
 		public bool isPlaying { get { return endsAt < 0f ? false : loop || Time.time < endsAt; } }
 		public void Play() { endsAt = Time.time + (clip != null ? clip.length : 0f); }
 		public void Stop() { endsAt = -1f; }
