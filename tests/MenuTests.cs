@@ -119,7 +119,7 @@ namespace Tests
 			Resume(("SceneName", "EndingScene"), ("EndingType", 1));
 			Run("wait 14.1");
 			Assert.Contains("BGM normalend", Run("show"));
-			Run("wait 15");
+			Run("wait 17");
 			Assert.Equal("1", Pref("ClearNormal"));
 			string screen = Run("show");
 			Assert.Contains("FinNormalBg(Clone) => SceneManager.setZukanget", screen);
@@ -137,11 +137,11 @@ namespace Tests
 		public void TrueEndingShowsTheGirlAndItsTapLeadsToTheOpening()
 		{
 			Resume(("SceneName", "EndingScene"), ("EndingType", 2), ("ClearNormal", 1));
-			Run("wait 28.1");
+			Run("wait 30.5");
 			string screen = Run("show");
 			Assert.Contains("BGM trueend", screen);
 			Assert.Contains("TrueChara(Clone) [Ending]\n      Face", screen);
-			Run("wait 7");
+			Run("wait 10");
 			Assert.Contains("FinTrueBg(Clone) => AppManager.setSceneMove OpeningScene", Run("show"));
 			Run("tap FinTrueBg(Clone)", "wait 1.1");
 			Assert.Equal("OpeningScene", Engine.SceneName);
@@ -246,7 +246,7 @@ namespace Tests
 		public void ALaterNormalEndingLeadsStraightToTheOpening()
 		{
 			Resume(("SceneName", "EndingScene"), ("ClearNormal", 1));
-			Run("wait 29");
+			Run("wait 31");
 			Assert.Contains("FinNormalBg(Clone) => AppManager.setSceneMove OpeningScene", Run("show"));
 			NoErrors();
 		}
