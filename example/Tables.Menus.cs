@@ -1,6 +1,5 @@
 // The scenes outside the stages: stage select, stage clear, gallery and the ending, with the
 // prefabs they load (the stage buttons, the gallery icons and details, the ending's pictures).
-using System;
 using UnityEngine;
 using static Example.Host;
 using Target = MyLibrary.MyDataType.EnumBtnTarget;
