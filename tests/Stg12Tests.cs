@@ -1,5 +1,6 @@
 // Issue 4: stages 1 and 2 played from the stage title to the clear screen through example/'s
 // tables and the real Stg1/Stg2 classes, and the StgBase/Item rules they rest on.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Tests.Play;
@@ -23,7 +24,7 @@ namespace Tests
 		{
 			Assert.Equal(stage, PlayerPrefs.GetInt("ClearStgNum", 0));
 			Assert.Equal("StgClearScene", Pref("SceneName"));
-			Assert.Contains("== scene LoadScene", Lines);
+			Assert.Equal(new[] { "== scene LoadScene", "== scene StgClearScene" }, Lines.Where(l => l.StartsWith("== scene")).TakeLast(2));
 			Assert.Equal(new[] { "no scene named StgClearScene" }, Engine.Errors);
 		}
 
