@@ -16,7 +16,8 @@ namespace Example
 		{
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			GameObject go = Blank(name);
-			if (path.StartsWith("Game/ZmItem/")) go.tag = "ZmItem";
+			if (path.StartsWith("Game/Bg/")) go.tag = "BgScript";
+			else if (path.StartsWith("Game/ZmItem/")) go.tag = "ZmItem";
 			else if (name.Contains("Zm")) go.tag = "ZmView";
 			else if (path.StartsWith("Game/Bg") && !path.StartsWith("Game/Bg/")) go.tag = "DestroyViewChg";
 			return go;
@@ -129,6 +130,15 @@ namespace Example
 				YoukaiAppearFlush flush = go.AddComponent<YoukaiAppearFlush>();
 				TweenAlpha twa = Tween<TweenAlpha>(go, 0.5f, flush.startTwa, true);
 				Set(flush, "twaThis", twa);
+				return go;
+			};
+
+			// The underfloor zoom: the sake and the stone that the stages hide, and Stg3 finds by name.
+			Prefabs["Game/Bg3/BgZm3UnderFloor"] = () =>
+			{
+				GameObject go = Default("Game/Bg3/BgZm3UnderFloor");
+				Blank("Sake", go);
+				Blank("Ishi", go);
 				return go;
 			};
 

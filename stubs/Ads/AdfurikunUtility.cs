@@ -1,13 +1,12 @@
 // Stand-in for the Adfurikun ad SDK (AdfurikunUtility, the component that shows its interstitial
 // ads). No ad is shown: each call prints one line and is kept, so a run or a test can see what the
 // game asked for.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public class AdfurikunUtility : MonoBehaviour
 {
-	/// <summary>The live utility, set when it wakes.</summary>
+	/// <summary>The live utility, set when it wakes; it outlives scene loads, as the banner it serves does.</summary>
 	public static AdfurikunUtility instance;
 
 	/// <summary>One showIntersAd call.</summary>
@@ -30,6 +29,7 @@ public class AdfurikunUtility : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
+		DontDestroyOnLoad(gameObject);
 	}
 
 	void OnDestroy()
@@ -44,6 +44,6 @@ public class AdfurikunUtility : MonoBehaviour
 		r.objectName = obj != null ? obj.name : null;
 		r.adIndex = adIndex;
 		intersAdRequests.Add(r);
-		Console.WriteLine("[Adfurikun] showIntersAd index=" + adIndex + " object=" + r.objectName);
+		Engine.Print("[Adfurikun] showIntersAd index=" + adIndex + " object=" + r.objectName);
 	}
 }
