@@ -19,13 +19,13 @@ namespace Tests
 
 		static string Gallery(int slot) { return Pref("GalleryState").Split(',')[slot - 1]; }
 
-		// The game asked for the clear screen: stage saved, scene name saved, the fade led to LoadScene.
-		static void AskedForTheClearScreen(int stage)
+		// The clear: the stage saved, the fade led through LoadScene to the clear screen.
+		static void AtTheClearScreen(int stage)
 		{
 			Assert.Equal(stage, PlayerPrefs.GetInt("ClearStgNum", 0));
-			Assert.Equal("StgClearScene", Pref("SceneName"));
 			Assert.Equal(new[] { "== scene LoadScene", "== scene StgClearScene" }, Lines.Where(l => l.StartsWith("== scene")).TakeLast(2));
-			Assert.Equal(new[] { "no scene named StgClearScene" }, Engine.Errors);
+			Assert.Equal("StgClearScene", Engine.SceneName);
+			NoErrors();
 		}
 
 		[Fact]
@@ -35,7 +35,7 @@ namespace Tests
 			Moves("stg1.txt");
 			Run("wait 10");		// the tutorial's spirit sight runs out
 			Moves("stg1-lanterns.txt");
-			AskedForTheClearScreen(1);
+			AtTheClearScreen(1);
 			Assert.DoesNotContain("1", Pref("GalleryState"));
 		}
 
@@ -60,7 +60,7 @@ namespace Tests
 			Moves("stg1-lanterns.txt");
 			Assert.Contains(Lines, l => l.Contains("Stg1Bg8CutIn(Clone) [GalleryCutIn]"));
 			Assert.Equal("1", Gallery(1));
-			AskedForTheClearScreen(1);
+			AtTheClearScreen(1);
 		}
 
 		[Fact]
@@ -68,7 +68,7 @@ namespace Tests
 		{
 			Boot();
 			Moves("stg2.txt");
-			AskedForTheClearScreen(2);
+			AtTheClearScreen(2);
 			Assert.DoesNotContain("1", Pref("GalleryState"));
 		}
 
@@ -80,7 +80,7 @@ namespace Tests
 			Assert.Contains(Lines, l => l.Contains("Stg2Nurikabe(Clone) [GalleryCutIn]"));
 			Assert.Contains(Lines, l => l.Contains("Stg2Azukiarai(Clone) [GalleryCutIn]"));
 			Assert.StartsWith("0,1,1,0,", Pref("GalleryState"));
-			AskedForTheClearScreen(2);
+			AtTheClearScreen(2);
 		}
 	
 
