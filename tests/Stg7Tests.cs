@@ -1,4 +1,5 @@
 // Issue 7: stage 7 plays to both endings, through example's tables and the real Stg7 and EndingMng.
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 using static Tests.Play;
@@ -28,15 +29,31 @@ namespace Tests
 			Moves("stg7-jin.txt");
 		}
 
+		// The ending, from its load to the closing screen, whose tap leads on to the opening.
+		static void EndingToTheOpening(string closing, float seconds, string firstTap = null)
+		{
+			Assert.Equal("EndingScene", Engine.SceneName);
+			Run("wait " + seconds.ToString(CultureInfo.InvariantCulture));
+			if (firstTap != null)
+			{
+				Assert.Contains(closing + "(Clone) => SceneManager." + firstTap, Run("show"));
+				Run("tap " + closing + "(Clone)", "wait 1");
+			}
+			Assert.Contains(closing + "(Clone) => AppManager.setSceneMove OpeningScene", Run("show"));
+			Run("tap " + closing + "(Clone)", "wait 1.1");
+			Assert.Equal("OpeningScene", Engine.SceneName);
+			NoErrors();
+		}
+
 		[Fact]
 		public void FirstPlayEndsInTheNormalEnding()
 		{
 			Boot();
 			PlayToTheEndOfTheClosingTalk(book: false);
 			Run("wait 1.1");
-			Assert.Equal("EndingScene", Engine.SceneName);
 			Assert.Equal("1", Pref("EndingType"));
-			Assert.Equal(new[] { "no scene named EndingScene" }, Engine.Errors);
+			EndingToTheOpening("FinNormalBg", 31.1f, "setZukanget");
+			Assert.Equal("1", Pref("ClearNormal"));
 		}
 
 		[Fact]
@@ -49,9 +66,8 @@ namespace Tests
 			Run("tap Tap");
 			Moves("stg7-rescue.txt");
 			Run("wait 4.6");
-			Assert.Equal("EndingScene", Engine.SceneName);
 			Assert.Equal("2", Pref("EndingType"));
-			Assert.Equal(new[] { "no scene named EndingScene" }, Engine.Errors);
+			EndingToTheOpening("FinTrueBg", 40.5f);
 		}
 
 		[Fact]
@@ -63,9 +79,8 @@ namespace Tests
 			Run("wait 24");
 			Assert.Contains("TrueFire(Clone)", Run("show"));
 			Run("wait 1.6");
-			Assert.Equal("EndingScene", Engine.SceneName);
 			Assert.Equal("1", Pref("EndingType"));
-			Assert.Equal(new[] { "no scene named EndingScene" }, Engine.Errors);
+			EndingToTheOpening("FinNormalBg", 31.1f);
 		}
 	}
 }
