@@ -96,11 +96,23 @@ namespace Tests
 		{
 			BootAfresh();
 			Assert.True(Icon(5).visible && !Icon(1).visible);
-			Run("send setGoToOpening", "wait 1");
-			Assert.Equal("OpeningScene", Engine.SceneName);
-			Assert.False(Icon(5).visible || Icon(1).visible);
-			Run("send @AppManager setSceneMove GameScene", "wait 1");
-			Assert.True(!Icon(5).visible && Icon(1).visible);
+			AdsManager ads = AdsManager.Instance;
+			foreach (var (move, scene, general, game) in new[] {
+				("send @AppManager setSceneMove StgSelectScene", "StgSelectScene", false, false),
+				("send @AppManager setSceneMove GalleryScene", "GalleryScene", false, false),
+				("send @AppManager setSceneMove GameScene", "GameScene", false, true),
+				("send setStgClear", "StgClearScene", true, false),
+				("send @AppManager setSceneMove OpeningScene", "OpeningScene", false, false),
+				("send @AppManager setSceneMove TitleScene", "TitleScene", true, false),
+				("send @AppManager setSceneMove GameScene", "GameScene", false, true),
+				("send @AppManager setSceneMove EndingScene", "EndingScene", false, false) })
+			{
+				ads.ImobileIconVIewSetting(!general);
+				ads.ImobileIconVIewSettingGameScene(!game);
+				Run(move, "wait 2");
+				Assert.Equal(scene, Engine.SceneName);
+				Assert.Equal((general, game), (Icon(5).visible, Icon(1).visible));
+			}
 			NoErrors();
 		}
 
@@ -110,6 +122,20 @@ namespace Tests
 			BootAfresh();
 			var fullScreen = IMobileSdkAdsUnityPlugin.Spots["spot-fullscreen"];
 			Run("key Escape", "wait 1.5");
+			Assert.Equal(0, fullScreen.fullScreenShows);
+			Run("wait 0.1");
+			Assert.Equal(1, fullScreen.fullScreenShows);
+			NoErrors();
+		}
+
+		[Fact]
+		public void TheClearScreenShowsTheInterstitialAfterOnePointFiveFiveSeconds()
+		{
+			BootAfresh();
+			var fullScreen = IMobileSdkAdsUnityPlugin.Spots["spot-fullscreen"];
+			Run("send @AppManager setSceneMove GameScene", "wait 1", "send setStgClear");
+			while (Engine.SceneName != "StgClearScene") Run("wait 0.02");
+			Run("wait 1.5");
 			Assert.Equal(0, fullScreen.fullScreenShows);
 			Run("wait 0.1");
 			Assert.Equal(1, fullScreen.fullScreenShows);
@@ -180,11 +206,15 @@ namespace Tests
 		{
 			Boot();
 			Assert.StartsWith("scene TitleScene\nBGM bgm01", Run("show"));
+			Run("send @AppManager setSceneMove StgSelectScene", "wait 1");
+			Assert.StartsWith("scene StgSelectScene\nBGM stagebgm", Run("show"));
 			Run("send @AppManager setSceneMove GameScene", "wait 1");
 			Assert.StartsWith("scene GameScene\nBGM bgm02", Run("show"));
 			Assert.Equal(0.2f, Audio().asBgm.volume);
-			Run("send setBgm");
-			Assert.StartsWith("scene GameScene\nBGM none", Run("show"));
+			Run("send setStgClear", "wait 2");
+			Assert.StartsWith("scene StgClearScene\nBGM none", Run("show"));
+			Run("send @AppManager setSceneMove TitleScene", "wait 1", "send setBgm");
+			Assert.StartsWith("scene TitleScene\nBGM none", Run("show"));
 			NoErrors();
 		}
 
