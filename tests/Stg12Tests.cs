@@ -1,5 +1,6 @@
 // Issue 4: stages 1 and 2 played from the stage title to the clear screen through example/'s
 // tables and the real Stg1/Stg2 classes, and the StgBase/Item rules they rest on.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Tests.Play;
@@ -18,13 +19,13 @@ namespace Tests
 
 		static string Gallery(int slot) { return Pref("GalleryState").Split(',')[slot - 1]; }
 
-		// The game asked for the clear screen: stage saved, scene name saved, the fade led to LoadScene.
-		static void AskedForTheClearScreen(int stage)
+		// The clear: the stage saved, the fade led through LoadScene to the clear screen.
+		static void AtTheClearScreen(int stage)
 		{
 			Assert.Equal(stage, PlayerPrefs.GetInt("ClearStgNum", 0));
-			Assert.Equal("StgClearScene", Pref("SceneName"));
-			Assert.Contains("== scene LoadScene", Lines);
-			Assert.Equal(new[] { "no scene named StgClearScene" }, Engine.Errors);
+			Assert.Equal(new[] { "== scene LoadScene", "== scene StgClearScene" }, Lines.Where(l => l.StartsWith("== scene")).TakeLast(2));
+			Assert.Equal("StgClearScene", Engine.SceneName);
+			NoErrors();
 		}
 
 		[Fact]
@@ -34,7 +35,7 @@ namespace Tests
 			Moves("stg1.txt");
 			Run("wait 10");		// the tutorial's spirit sight runs out
 			Moves("stg1-lanterns.txt");
-			AskedForTheClearScreen(1);
+			AtTheClearScreen(1);
 			Assert.DoesNotContain("1", Pref("GalleryState"));
 		}
 
@@ -59,7 +60,7 @@ namespace Tests
 			Moves("stg1-lanterns.txt");
 			Assert.Contains(Lines, l => l.Contains("Stg1Bg8CutIn(Clone) [GalleryCutIn]"));
 			Assert.Equal("1", Gallery(1));
-			AskedForTheClearScreen(1);
+			AtTheClearScreen(1);
 		}
 
 		[Fact]
@@ -67,7 +68,7 @@ namespace Tests
 		{
 			Boot();
 			Moves("stg2.txt");
-			AskedForTheClearScreen(2);
+			AtTheClearScreen(2);
 			Assert.DoesNotContain("1", Pref("GalleryState"));
 		}
 
@@ -79,7 +80,7 @@ namespace Tests
 			Assert.Contains(Lines, l => l.Contains("Stg2Nurikabe(Clone) [GalleryCutIn]"));
 			Assert.Contains(Lines, l => l.Contains("Stg2Azukiarai(Clone) [GalleryCutIn]"));
 			Assert.StartsWith("0,1,1,0,", Pref("GalleryState"));
-			AskedForTheClearScreen(2);
+			AtTheClearScreen(2);
 		}
 	
 
