@@ -11,7 +11,7 @@ namespace Example
 	public static partial class Tables
 	{
 		/// <summary>A prefab path nobody wrote a table row for: a blank placeholder with the tag the clean-up code finds it by.
-		/// The backgrounds (Game/Bg/BgN) carry none: setBg destroys the old one itself.</summary>
+		/// The backgrounds (Game/Bg/BgN) carry BgScript, the tag Stg6 and Stg7 clear them by before a flashback.</summary>
 		public static GameObject Default(string path)
 		{
 			string name = path.Substring(path.LastIndexOf('/') + 1);
@@ -19,7 +19,7 @@ namespace Example
 			if (path.StartsWith("Game/Bg/")) go.tag = "BgScript";
 			else if (path.StartsWith("Game/ZmItem/")) go.tag = "ZmItem";
 			else if (name.Contains("Zm")) go.tag = "ZmView";
-			else if (path.StartsWith("Game/Bg") && !path.StartsWith("Game/Bg/")) go.tag = "DestroyViewChg";
+			else if (path.StartsWith("Game/Bg")) go.tag = "DestroyViewChg";
 			return go;
 		}
 
