@@ -73,13 +73,13 @@ namespace Example
 				game.goReishiEffect = Obj("ReishiEffect", game.goPanel2);
 				game.goReishiEffect.SetActive(false);
 				// The move buttons: the stages bind what they send, or the scene's binding sends it
-				// (Bg2's arrow to room 4, Bg2's arrow to the Bg8 door, Bg8's arrow back to Bg2).
+				// (Bg2's arrow to room 4, Bg2's arrow to the Bg8 door, Bg8's arrow back to Bg2, the open Bg9 door to Bg7).
 				game.goBg2MoveBtn = Obj("Bg2MoveBtn", game.goPanel2);
 				Button("Bg4Move", game.goBg2MoveBtn, Target.SceneManager, "setBg", "4");
 				Button("Bg6Move", game.goBg2MoveBtn, Target.SceneManager, "setBg", "8", "6");
 				Obj("Bg7Move", game.goBg2MoveBtn).AddComponent<BtnMng>();
 				game.goBg8MoveBtn = Button("Bg8MoveBtn", game.goPanel2, Target.SceneManager, "setBg", "2");
-				game.goBg9MoveBtn = Obj("Bg9MoveBtn", game.goPanel2);
+				game.goBg9MoveBtn = Button("Bg9MoveBtn", game.goPanel2, Target.SceneManager, "setBg", "7");
 				game.goBg4MoveBtn = Obj("Bg4MoveBtn", game.goPanel2);
 				game.goBg6MoveBtn = Obj("Bg6MoveBtn", game.goPanel2);
 				Button("TitleBtn", footer, Target.AppManager, "setSceneMove", "GameToTitle");
