@@ -23,12 +23,11 @@ namespace Tests
 			Run("wait 2.5");		// the title's fade ends and sends setTitleEndAct
 		}
 
-		// The game asked for the clear screen and saved the stage; StgClearScene is not in the tables yet.
 		static void Cleared(int stage)
 		{
-			Assert.Equal("StgClearScene", Pref("SceneName"));
+			Assert.Equal("StgClearScene", Engine.SceneName);
 			Assert.Equal(stage, PlayerPrefs.GetInt("ClearStgNum", 0));
-			Assert.Equal(new[] { "no scene named StgClearScene" }, Engine.Errors);
+			NoErrors();
 		}
 
 		static string[] Unlocked() { return Pref("GalleryState").Split(',').Select((s, i) => s == "1" ? (i + 1).ToString() : null).Where(s => s != null).ToArray(); }
