@@ -51,6 +51,8 @@ namespace Tests
 			Moves("stg6.txt");
 			Cleared(6);
 			Assert.Empty(Unlocked());
+			// The paper in the kitchen is read from the stage table, not the common one.
+			Assert.Contains(Lines, l => l.Contains("IconLabel \"stg6 #66\""));
 			// Before the orb goes on the Jin: the arm is gone, the stone that stopped it stays.
 			string beforeJin = Lines.Last(l => l.StartsWith("scene GameScene"));
 			Assert.Contains("Bg1Stg6Ishi(Clone)", beforeJin);
