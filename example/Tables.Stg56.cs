@@ -2,7 +2,6 @@
 // ship ghost's script and children, the rice-ball plate of the fridge zoom, the flashback flash
 // with the callbacks its tweens wire, and the memory scene with its bubbles, each tagged for the
 // clean-up code that destroys it.
-using System;
 using UnityEngine;
 using static Example.Host;
 
