@@ -1,7 +1,6 @@
 // Issue 7: stage 7 plays to both endings, through example's tables and the real Stg7 and EndingMng.
 using System;
 using System.Globalization;
-using System.IO;
 using UnityEngine;
 using Xunit;
 using static Tests.Play;
@@ -20,16 +19,6 @@ namespace Tests
 			Boot(keepSave: true);
 		}
 
-		// A moves file as a player plays it: no tap or send while the game blocks input.
-		static void Moves(string file)
-		{
-			foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "moves", file)))
-			{
-				if ((line.StartsWith("tap ") || line.StartsWith("send ")) && !line.Contains("@AppManager"))
-					Assert.True(GameObject.Find("AllNotActive") == null, "input blocked at: " + line);
-				Run(line);
-			}
-		}
 
 		// From the stage's start to the end of talk #98 in the torn-down house, taking the book when it is there.
 		static void PlayToTheEndOfTheClosingTalk(bool book)
