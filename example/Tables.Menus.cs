@@ -64,12 +64,7 @@ namespace Example
 		/// <summary>A prefab that is a button: a blank picture whose BtnMng sends the method.</summary>
 		static GameObject PrefabButton(string name, Target target, string method, params string[] args)
 		{
-			GameObject go = Blank(name);
-			BtnMng bm = go.AddComponent<BtnMng>();
-			bm.BtnTarget = target;
-			bm.strFuncName = method;
-			bm.strArrArg = args;
-			return go;
+			return Bind(Blank(name), target, method, args);
 		}
 
 		// The ending: EndingMng builds everything under Panel and wires its tweens' ends itself;

@@ -49,7 +49,11 @@ namespace Example
 		/// <summary>A button as a prefab wires it: BtnMng with its target, method and arguments.</summary>
 		public static GameObject Button(string name, GameObject parent, MyLibrary.MyDataType.EnumBtnTarget target, string method, params string[] args)
 		{
-			GameObject go = Obj(name, parent);
+			return Bind(Obj(name, parent), target, method, args);
+		}
+
+		static GameObject Bind(GameObject go, MyLibrary.MyDataType.EnumBtnTarget target, string method, string[] args)
+		{
 			BtnMng bm = go.AddComponent<BtnMng>();
 			bm.BtnTarget = target;
 			bm.strFuncName = method;
