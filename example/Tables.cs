@@ -148,7 +148,8 @@ namespace Example
 			Scenes["OpeningScene"] = () =>
 			{
 				UiRoot();
-				Manager<OpeningMng>("OpeningMng");
+				// The opening's animation: its last frame's event ends the scene after 30 s.
+				AnimationEvent(Manager<OpeningMng>("OpeningMng").gameObject, 30f, "endScene");
 			};
 
 			// The fades: a full-screen sprite whose alpha tween calls the script at its end.

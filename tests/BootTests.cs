@@ -45,7 +45,7 @@ namespace Tests
 			Assert.Contains("== scene LoadScene", Lines);
 			Assert.StartsWith("scene OpeningScene\nBGM bgm03", Run("show"));
 			Assert.Equal("", Pref("SceneName"));
-			Run("send endScene", "wait 1");
+			Run("wait 31");
 			Assert.Equal("TitleScene", Engine.SceneName);
 			NoErrors();
 		}
