@@ -11,10 +11,12 @@ namespace Example
 	public static partial class Tables
 	{
 		/// <summary>A prefab path nobody wrote a table row for: a blank placeholder with the tag the clean-up code finds it by.
-		/// The backgrounds (Game/Bg/BgN) carry BgScript, the tag Stg6 and Stg7 clear them by before a flashback.</summary>
+		/// The backgrounds (Game/Bg/BgN) carry BgScript, the tag Stg6 and Stg7 clear them by before a flashback.
+		/// Every monster's light (Game/Monster/NameFire) is the one drifting light.</summary>
 		public static GameObject Default(string path)
 		{
 			string name = path.Substring(path.LastIndexOf('/') + 1);
+			if (path.StartsWith("Game/Monster/") && name.EndsWith("Fire")) return MonsterFire(name);
 			GameObject go = Blank(name);
 			if (path.StartsWith("Game/Bg/")) go.tag = "BgScript";
 			else if (path.StartsWith("Game/ZmItem/")) go.tag = "ZmItem";
@@ -73,15 +75,16 @@ namespace Example
 				game.goReishiEffect = Obj("ReishiEffect", game.goPanel2);
 				game.goReishiEffect.SetActive(false);
 				// The move buttons: the stages bind what they send, or the scene's binding sends it
-				// (Bg2's arrow to room 4, Bg2's arrow to the Bg8 door, Bg8's arrow back to Bg2, the open Bg9 door to Bg7).
+				// (Bg2's arrow to room 4, Bg2's arrow to the Bg8 door, Bg8's arrow back to Bg2, the open Bg9 door to Bg7,
+				// the ladder in room 4 to room 10, the way under the tatami in room 6 to room 11).
 				game.goBg2MoveBtn = Obj("Bg2MoveBtn", game.goPanel2);
 				Button("Bg4Move", game.goBg2MoveBtn, Target.SceneManager, "setBg", "4");
 				Button("Bg6Move", game.goBg2MoveBtn, Target.SceneManager, "setBg", "8", "6");
 				Obj("Bg7Move", game.goBg2MoveBtn).AddComponent<BtnMng>();
 				game.goBg8MoveBtn = Button("Bg8MoveBtn", game.goPanel2, Target.SceneManager, "setBg", "2");
 				game.goBg9MoveBtn = Button("Bg9MoveBtn", game.goPanel2, Target.SceneManager, "setBg", "7");
-				game.goBg4MoveBtn = Obj("Bg4MoveBtn", game.goPanel2);
-				game.goBg6MoveBtn = Obj("Bg6MoveBtn", game.goPanel2);
+				game.goBg4MoveBtn = Button("Bg4MoveBtn", game.goPanel2, Target.SceneManager, "setBg", "10");
+				game.goBg6MoveBtn = Button("Bg6MoveBtn", game.goPanel2, Target.SceneManager, "setBg", "11");
 				Button("TitleBtn", footer, Target.AppManager, "setSceneMove", "GameToTitle");
 
 				game.goAllNotActive = Obj("AllNotActive", game.goPanel5);
@@ -172,6 +175,23 @@ namespace Example
 					return go;
 				};
 			}
+		}
+
+		/// <summary>The light a monster appears in: it drifts and swells at random, each move's end starting the next.</summary>
+		static GameObject MonsterFire(string name)
+		{
+			GameObject go = Blank(name);
+			go.AddComponent<UISprite>();
+			YoukaiAppearFire fire = go.AddComponent<YoukaiAppearFire>();
+			fire.fMinPosX = fire.fMinPosY = -100f;
+			fire.fMaxPosX = fire.fMaxPosY = 100f;
+			fire.fMoveSpeed = 0.01f;
+			fire.fMinScaleX = fire.fMinScaleY = 0.8f;
+			fire.fMaxScaleX = fire.fMaxScaleY = 1.2f;
+			Tween<TweenPosition>(go, 1f, fire.setPos);
+			Tween<TweenScale>(go, 1f, fire.setScale);
+			Tween<TweenAlpha>(go, 1f);
+			return go;
 		}
 
 		static GameObject FooterButton(string name, GameObject footer)

@@ -1,6 +1,6 @@
 // Stages 1 and 2: the prefabs whose children, start states, scripts or wired callbacks the code
-// relies on (Jin's appearance with its six fires, the Bg8 lanterns, the Nurikabe, the azuki sounds,
-// the monster fires). Their other prefabs stay blank placeholders (Tables.Default).
+// relies on (Jin's appearance with its six fires, the Bg8 lanterns, the Nurikabe, the azuki sounds).
+// Their other prefabs stay blank placeholders (Tables.Default).
 using UnityEngine;
 using static Example.Host;
 using Target = MyLibrary.MyDataType.EnumBtnTarget;
@@ -67,27 +67,6 @@ namespace Example
 					GameObject go = RoomPrefab(path);
 					go.AddComponent<UISprite>();
 					Tween<TweenAlpha>(go, 0.5f, go.AddComponent<AzukiGion>().twaEndAzukiGion, true).to = 0f;
-					return go;
-				};
-			}
-
-			// The light a monster appears in: it drifts and swells at random, each move's end starting the next.
-			foreach (string name in new[] { "UmbrellaFire", "NurikabeFire", "AzukiAraiFire" })
-			{
-				string path = "Game/Monster/" + name;
-				Prefabs[path] = () =>
-				{
-					GameObject go = Blank(name);
-					go.AddComponent<UISprite>();
-					YoukaiAppearFire fire = go.AddComponent<YoukaiAppearFire>();
-					fire.fMinPosX = fire.fMinPosY = -100f;
-					fire.fMaxPosX = fire.fMaxPosY = 100f;
-					fire.fMoveSpeed = 0.01f;
-					fire.fMinScaleX = fire.fMinScaleY = 0.8f;
-					fire.fMaxScaleX = fire.fMaxScaleY = 1.2f;
-					Tween<TweenPosition>(go, 1f, fire.setPos);
-					Tween<TweenScale>(go, 1f, fire.setScale);
-					Tween<TweenAlpha>(go, 1f);
 					return go;
 				};
 			}

@@ -2,6 +2,7 @@
 // other Game/Bg* prefab of these stages is Tables.Default's blank tagged DestroyViewChg (or ZmView).
 using UnityEngine;
 using static Example.Host;
+using Target = MyLibrary.MyDataType.EnumBtnTarget;
 
 namespace Example
 {
@@ -22,6 +23,9 @@ namespace Example
 				}
 				return go;
 			};
+
+			// The arrow the opened Mokumokuren door shows: it leads into room 6, behind the door.
+			Prefabs["Game/Bg8/Stg3Bg8Move"] = () => Bind(Default("Game/Bg8/Stg3Bg8Move"), Target.SceneManager, "setBg", new[] { "6" });
 
 			// The Tsurube-otoshi through the kenzan's gap: its animation's event starts the shake,
 			// the script plays the shake, colour and fade and tells the stage at the fade's end.
