@@ -34,6 +34,9 @@ namespace Example
 		{
 			string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0 || words[0].StartsWith("#")) return "";
+			// While the game shows AllNotActive, its full-screen collider swallows every tap and button.
+			if ((words[0] == "tap" || words[0] == "send" && words[1] != "@AppManager") && GameObject.Find("AllNotActive") != null)
+				return Say("(input blocked: " + line.Trim() + ")");
 			switch (words[0])
 			{
 				case "tap": Tap(words[1]); break;

@@ -31,15 +31,11 @@ namespace Tests
 			return string.Join("\n", commands.Select(Host.Run));
 		}
 
-		/// <summary>Runs a moves file from tests/moves as a player plays it: no tap or send while the game blocks input.</summary>
+		/// <summary>Runs a moves file from tests/moves as a player plays it: the host refuses a tap or send while the game blocks input.</summary>
 		public static void Moves(string file)
 		{
 			foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "moves", file)))
-			{
-				if ((line.StartsWith("tap ") || line.StartsWith("send ")) && !line.Contains("@AppManager"))
-					Assert.True(GameObject.Find("AllNotActive") == null, "input blocked at: " + line);
-				Host.Run(line);
-			}
+				Assert.DoesNotContain("(input blocked", Host.Run(line));
 		}
 
 		public static string Pref(string key) { return PlayerPrefs.GetString(key, null); }

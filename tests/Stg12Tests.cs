@@ -202,5 +202,16 @@ namespace Tests
 			Assert.DoesNotContain("AllNotActive", screen);
 			NoErrors();
 		}
+
+		[Fact]
+		public void WhileJinAppearsTheBlockerRefusesTapsAndSends()
+		{
+			Boot();
+			Run("tap StartBtn", "wait 3", "tap Tap", "send tapSayo", "tap Tap", "tap Tap", "tap Left", "send tapEntranceDoor", "wait 1");
+			Assert.Equal("(input blocked: tap TitleBtn)", Run("tap TitleBtn"));
+			Assert.Equal("(input blocked: send tapSayo)", Run("send tapSayo"));
+			Assert.Equal("GameScene", Engine.SceneName);
+			NoErrors();
+		}
 	}
 }
