@@ -1,11 +1,12 @@
 /*
  * Keeps one persistent ad controller alive across scenes and drives every ad placement from it. On
  * the first Awake it picks and stages banner networks, measures screen density, then registers the
- * i-mobile icon, full-screen, wall and rectangle spots and initialises AdLantis when their Android
- * IDs are non-empty; later copies destroy themselves. setAdsBanner hands its banner choice to the
- * scAdsBannerDispersion coroutine through the strAdBannerDebug string. Icon and rectangle show
- * calls return IDs that are kept in lists so visibility can be toggled later, and IntersAdsViewFlg
- * links Update, setIntersAd and the delayed full-screen coroutine.
+ * i-mobile icon, full-screen, wall and rectangle spots with the platform's IDs and initialises
+ * AdLantis with its Android ID, each when its ID is non-empty; later copies destroy themselves.
+ * setAdsBanner hands its banner choice to the scAdsBannerDispersion coroutine through the
+ * strAdBannerDebug string. Icon and rectangle show calls return IDs that are kept in lists so
+ * visibility can be toggled later, and IntersAdsViewFlg links Update, setIntersAd and the delayed
+ * full-screen coroutine.
  */
 using UnityEngine;
 using System;
@@ -230,12 +231,19 @@ public class AdsManager : MonoBehaviour {
             this.WidthDPI = (float)Screen.width / (float)iWDensity;
             this.HeightDPI = (float)Screen.height / (float)iHDensity;
 
-			// Only the Android IDs are read here, whatever the platform.
+#if UNITY_IPHONE
+			string publisherID = this.iOS_imobile_mediaID;
+			string iconSpotID = this.iOS_icon_imobile_spotID;
+			string fullscreenSpotID = this.iOS_FullScreen_imobile_spotID;
+            string wallSpotID = this.iOS_Wall_imobile_spotID;
+            string rectangleSpotID = this.iOS_Rectangle_imobile_spotID;
+#else
 			string publisherID = this.Android_imobile_mediaID;
 			string iconSpotID = this.Android_icon_imobile_spotID;
 			string fullscreenSpotID = this.Android_FullScreen_imobile_spotID;
             string wallSpotID = this.Android_Wall_imobile_spotID;
             string rectangleSpotID = this.Android_Rectangle_imobile_spotID;
+#endif
 
             // アイコン獲得
             if (iconSpotID.Length > 0) {
@@ -422,8 +430,12 @@ public class AdsManager : MonoBehaviour {
 
 	// ==========フルスクリーン広告=========
 	public void ImobileFullScreenVIew() {
-		// Uses the Android full-screen spot whatever the platform; Awake must have registered it.
+		// Awake must have registered the platform's full-screen spot.
+#if UNITY_IPHONE
+		IMobileSdkAdsUnityPlugin.show(iOS_FullScreen_imobile_spotID);
+#else
 		IMobileSdkAdsUnityPlugin.show(Android_FullScreen_imobile_spotID);
+#endif
 	}
 	/// <summary>
 	/// Depends on AdfurikunUtility.instance existing, and passes that instance's own GameObject
@@ -456,7 +468,11 @@ public class AdsManager : MonoBehaviour {
     }
     // ========= アドプロモーション表示 ==============
     public void AdsShowImobileWallVIew() {
+#if UNITY_IPHONE
+        IMobileSdkAdsUnityPlugin.show(iOS_Wall_imobile_spotID);
+#else
         IMobileSdkAdsUnityPlugin.show(Android_Wall_imobile_spotID);
+#endif
     }
 
     /// <summary>

@@ -24,9 +24,13 @@ public class ImBanner : MonoBehaviour
 	void Awake() 
 	{
 		DontDestroyOnLoad(gameObject);
-		// Both platforms use the Android IDs; the iOS fields are never read here.
+#if UNITY_IPHONE
+		strMediaID = striOSMediaID;
+		strSpotID = striOSSpotID;
+#else
 		strMediaID = strAndroidMediaID;
 		strSpotID = strAndroidSpotID;
+#endif
 		setBannerData();
 		setBannerShowActive(true);
 	}
