@@ -1,5 +1,6 @@
 // Issue 4: stages 1 and 2 played from the stage title to the clear screen through example/'s
 // tables and the real Stg1/Stg2 classes, and the StgBase/Item rules they rest on.
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -119,6 +120,15 @@ namespace Tests
 			Assert.DoesNotContain("ZmItemCandle", screen);
 			Assert.Contains("Left => SceneManager.setBg 3", screen);
 			NoErrors();
+		}
+
+		[Fact]
+		public void ATalkTableReadsTheSameWithLfLineEnds()
+		{
+			string crlf = File.ReadAllText(Path.Combine(Resources.Root, "CSV", "stg1.csv"));
+			string[,] grid = MyLibrary.MyCSV.SplitCsvGrid(crlf);
+			Assert.Equal("End", grid[44, 4]);
+			Assert.Equal(grid, MyLibrary.MyCSV.SplitCsvGrid(crlf.Replace("\r\n", "\n")));
 		}
 
 		[Fact]

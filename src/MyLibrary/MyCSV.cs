@@ -19,11 +19,12 @@ namespace MyLibrary {
         /// <summary> CSVデータを多次元配列で返す ※サイズ調整 </summary>
         public static string[,] SplitCsvGrid(string csvText)
         {
-            // Splits on '\n' only, so CRLF lines keep a trailing '\r', and the width comes from
-            // the first line alone because the loop breaks after one pass. For example,
-            // "a,b,c\r\n1,2,3\r\n" gives the lines "a,b,c\r", "1,2,3\r" and "". The first line
-            // yields a, b, c and an empty field before '\r', so the grid is 2 rows by 3 columns.
-            var lines    = csvText.Split("\n"[0]);
+            // LF line ends are made CRLF first, so every line keeps a trailing '\r' after the split
+            // on '\n', and the width comes from the first line alone because the loop breaks after
+            // one pass. For example, "a,b,c\r\n1,2,3\r\n" (or "a,b,c\n1,2,3\n") gives the lines
+            // "a,b,c\r", "1,2,3\r" and "". The first line yields a, b, c and an empty field before
+            // '\r', so the grid is 2 rows by 3 columns.
+            var lines    = csvText.Replace("\r\n", "\n").Replace("\n", "\r\n").Split("\n"[0]);
 
 			// 多次元配列の幅＊高さを宣言
             // Length-1 は、csvファイル行末の改行を行にカウントさせないため
