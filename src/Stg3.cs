@@ -1314,6 +1314,11 @@ public class Stg3 : StgBase
 	{
 		// 消えていく音を止める
 		gcAudio.stopYoukaiFadeOutSE(1f, true);
+
+		// The faded Nurarihyon goes too, so nothing is left to tap.
+		goTmp = GameObject.Find("Bg4Stg3Nurari(Clone)");
+		Destroy(goTmp);
+		goTmp = null;
 	}
 //********************************************************************************
 // 油すまし
