@@ -1281,9 +1281,9 @@ public class Stg5 : StgBase
 			bGaImgState = getBoolChkGetGalleryState ("Onibi");
 		if (bGaImgState)
 		{
-			// After a normal clear with the gallery image still to collect, the base ending runs
-			// with false and a gallery cut-in follows; otherwise the ending runs with true.
-			setYoukaiAppearEndBase ("Onibi",false);
+			// After a normal clear with the gallery image still to collect, the gallery ending runs
+			// with false and a gallery cut-in follows; otherwise the base ending runs with true.
+			setYoukaiAppearEndBaseGallery ("Onibi",false);
 			gcPP.chkPPGalleryComp ();
 			setGalleyCutIn ("Stg5Onibi");
 		}

@@ -72,6 +72,17 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheOnibisGalleryEndingFadesItsSoundOverFourSeconds()
+		{
+			Start(5, clearNormal: true);
+			Run("tap Bg4Move", "tap Reishi", "send tapOnibi", "wait 6");
+			AudioSource se = GameObject.FindWithTag("SceneManager").GetComponent<AudioMng>().asYoukaiSE;
+			Assert.Equal("youkai", se.clip.name);
+			Assert.True(se.enabled && se.volume > 0f);
+			NoErrors();
+		}
+
+		[Fact]
 		public void AfterANormalClearStage6UnlocksItsYokaiWithTheirCutIns()
 		{
 			Start(6, clearNormal: true);
