@@ -156,6 +156,12 @@ public class AudioMng : MonoBehaviour		// SEを流す専用の音再生機
 
 	public void playYoukaiAppearSE()
 	{
+		// Halts any pending fade of the shared source so it cannot clear the new clip.
+		StopCoroutine("scStopYoukaiAppearSE");
+		StopCoroutine("scStopYoukaiAppearSENonSend");
+		StopCoroutine("scStopYoukaiFadeOutSE");
+		StopCoroutine("scStopYoukaiFadeOutSENonSend");
+
 		// The clip is swapped while the source is disabled, then the source is re-enabled. This
 		// starts sound only if the source plays on enable (Play On Awake).
 		asYoukaiSE.enabled = false;			// 勢ぞろい
@@ -216,9 +222,11 @@ public class AudioMng : MonoBehaviour		// SEを流す専用の音再生機
 
 	public void playYoukaiFadeOutSE()
 	{
-		// Halts a pending fade of the previous sound so it cannot clear the new clip. Only the
-		// sending fade is stopped by this name.
+		// Halts any pending fade of the shared source so it cannot clear the new clip.
+		StopCoroutine("scStopYoukaiAppearSE");
+		StopCoroutine("scStopYoukaiAppearSENonSend");
 		StopCoroutine("scStopYoukaiFadeOutSE");
+		StopCoroutine("scStopYoukaiFadeOutSENonSend");
 
 		asYoukaiSE.enabled = false;			// 勢ぞろい
 		asYoukaiSE.volume = 1.0f;
