@@ -143,13 +143,14 @@ public class GameMng : MonoBehaviour {
 		gcApp.genSceneStartFadeout(ref goPanel5);	//シーン開始時のフェードアウト
 
 
-		// Each call also schedules genMistEffect, so with the Invoke below up to three
-		// self-rescheduling spawn timers run while bMistEffect is true.
+		// Each call also schedules genMistEffect; the Invoke below cancels those first, so one
+		// self-rescheduling spawn timer runs while bMistEffect is true.
 		genFirstMistEffect(56, 247);	//霧エフェクトの初回分（ループがないため手動で出す必要あり）
 		genFirstMistEffect(-133, -229);
 
 
 		if (bMistEffect == true) {
+			CancelInvoke("genMistEffect");
 			Invoke("genMistEffect", fMistInvoke);	//霧エフェクトの初回分（ループがないため手動で出す必要あり）
 		}
 

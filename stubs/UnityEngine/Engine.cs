@@ -314,6 +314,11 @@ namespace UnityEngine
 			timers.Add(new Timer { owner = owner, method = method, at = Time.time + time });
 		}
 
+		internal static void CancelLater(MonoBehaviour owner, string method)
+		{
+			timers.RemoveAll(t => t.owner == owner && t.method == method);
+		}
+
 		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body, string name)
 		{
 			Routine r = new Routine { owner = owner, body = body, name = name };

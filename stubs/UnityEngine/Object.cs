@@ -175,6 +175,7 @@ namespace UnityEngine
 			foreach (Engine.Routine r in routines.Where(r => r.name == methodName).ToList()) r.stopped = true;
 		}
 		public void Invoke(string methodName, float time) { Engine.Later(this, methodName, time); }
+		public void CancelInvoke(string methodName) { Engine.CancelLater(this, methodName); }
 	}
 
 	public class Transform : Component
