@@ -32,8 +32,7 @@ public class RandomScale : MonoBehaviour {
 
         twsSelf.from = twsSelf.to;
 
-        // Z scale is set to 0 here.
-        twsSelf.to = new Vector3(fRandomX, fRandomY, 0);
+        twsSelf.to = new Vector3(fRandomX, fRandomY, 1);
         twsSelf.PlayForward();
     
     

@@ -41,7 +41,7 @@ protected	bool bBg7FutaOpen;	//水槽の蓋の状態フラグ(開いている)
 	protected c_TalkIcon C_TALKICON = new c_TalkIcon();//会話アイコンのパーツ
 	protected c_TalkFullBody C_TALKFULLBODY = new c_TalkFullBody();//立ち絵のパーツ
 
-	void onDestroy(){
+	void OnDestroy(){
 		//オブジェクト破棄
 		MyMethod._InstantiateObjectSDestroy<c_TalkWindow >( ref C_TALKWINDOW );
 		MyMethod._InstantiateObjectSDestroy<c_TalkIcon >( ref C_TALKICON );

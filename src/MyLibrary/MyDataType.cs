@@ -79,7 +79,7 @@ namespace MyLibrary {
 			goObj.transform.localPosition = v3Pos;
 		}
 		public static void setLocalRotate(ref GameObject goObj, Vector3 v3Rotate) {
-			goObj.transform.rotation = Quaternion.Euler(v3Rotate);
+			goObj.transform.localRotation = Quaternion.Euler(v3Rotate);
 		}
 		// ゲーム管理の@TML取得時に使用※使用しない可能性にします
 		public static float getTwpDurationTime(float fXStartPos, float fXEndPos, float fYStartPos, float fYEndPos, float fBaseTime) {
