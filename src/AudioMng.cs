@@ -154,13 +154,18 @@ public class AudioMng : MonoBehaviour		// SEを流す専用の音再生機
 
 
 
-	public void playYoukaiAppearSE()
+	// Halts any pending fade of the shared source so it cannot clear a new clip.
+	private void stopYoukaiSEFades()
 	{
-		// Halts any pending fade of the shared source so it cannot clear the new clip.
 		StopCoroutine("scStopYoukaiAppearSE");
 		StopCoroutine("scStopYoukaiAppearSENonSend");
 		StopCoroutine("scStopYoukaiFadeOutSE");
 		StopCoroutine("scStopYoukaiFadeOutSENonSend");
+	}
+
+	public void playYoukaiAppearSE()
+	{
+		stopYoukaiSEFades();
 
 		// The clip is swapped while the source is disabled, then the source is re-enabled. This
 		// starts sound only if the source plays on enable (Play On Awake).
@@ -222,11 +227,7 @@ public class AudioMng : MonoBehaviour		// SEを流す専用の音再生機
 
 	public void playYoukaiFadeOutSE()
 	{
-		// Halts any pending fade of the shared source so it cannot clear the new clip.
-		StopCoroutine("scStopYoukaiAppearSE");
-		StopCoroutine("scStopYoukaiAppearSENonSend");
-		StopCoroutine("scStopYoukaiFadeOutSE");
-		StopCoroutine("scStopYoukaiFadeOutSENonSend");
+		stopYoukaiSEFades();
 
 		asYoukaiSE.enabled = false;			// 勢ぞろい
 		asYoukaiSE.volume = 1.0f;
