@@ -96,7 +96,6 @@ public class Stg1 : StgBase
 		goTmp2 = goTmp.transform.FindChild("Fire6").gameObject;
 		MyMethod.setBm(ref goTmp2, "setCandleFire", MyDataType.EnumBtnTarget.SceneManager, null, false);
 		goTmp = null;
-		goTmp = null;
 	}
 
 	public void setDoorCloseTalk()
