@@ -614,14 +614,14 @@ public class Stg2 : StgBase {
 	/// </summary>
 	public void setNurikabeAppearFadeOut(){
 		goTmp = GameObject.Find("NurikabeFire(Clone)").gameObject;
-		TweenAlpha twaNurikabeEye = goTmp.GetComponent<TweenAlpha>();
-		twaNurikabeEye.duration = 1.0f;
-		twaNurikabeEye.from = 1f;
-		twaNurikabeEye.to = 0f;
-		twaNurikabeEye.ResetToBeginning();
-		twaNurikabeEye.enabled=true;
+		TweenAlpha twaNurikabeFire = goTmp.GetComponent<TweenAlpha>();
+		twaNurikabeFire.duration = 1.0f;
+		twaNurikabeFire.from = 1f;
+		twaNurikabeFire.to = 0f;
+		twaNurikabeFire.ResetToBeginning();
+		twaNurikabeFire.enabled=true;
 		gcGame.iYoukaiAppearFlushType=3;
-		twaNurikabeEye=null;
+		twaNurikabeFire=null;
 		goTmp = null;
 
 		//ギャラリー取得済みの場合、カットイン
@@ -781,14 +781,14 @@ public class Stg2 : StgBase {
 	/// </summary>
 	public void setAzukiAraiAppearFadeOut(){
 		goTmp = GameObject.Find("AzukiAraiFire(Clone)").gameObject;
-		TweenAlpha twaNurikabeEye = goTmp.GetComponent<TweenAlpha>();
-		twaNurikabeEye.duration = 1.0f;
-		twaNurikabeEye.from = 1f;
-		twaNurikabeEye.to = 0f;
-		twaNurikabeEye.ResetToBeginning();
-		twaNurikabeEye.enabled=true;
+		TweenAlpha twaAzukiAraiFire = goTmp.GetComponent<TweenAlpha>();
+		twaAzukiAraiFire.duration = 1.0f;
+		twaAzukiAraiFire.from = 1f;
+		twaAzukiAraiFire.to = 0f;
+		twaAzukiAraiFire.ResetToBeginning();
+		twaAzukiAraiFire.enabled=true;
 		gcGame.iYoukaiAppearFlushType=3;
-		twaNurikabeEye=null;
+		twaAzukiAraiFire=null;
 		goTmp = null;
 
 		//ギャラリー取得済みの場合、カットイン
