@@ -901,8 +901,7 @@ public class Stg3 : StgBase
 			goTmp = MyMethod.setInstantiate("Game/Bg4/Bg4Stg3Nurari");
 			// The scale tween pulses the unrevealed Nurarihyon. tapNurari stops it when the reveal
 			// starts.
-			TweenScale twesTmp = goTmp.GetComponent<TweenScale>();
-			twesTmp.enabled = true;
+			goTmp.GetComponent<TweenScale>().enabled = true;
 			MyMethod.setParrent(ref goTmp, ref gcGame.goPanel1, "Under");
 			goTmp = null;
 		}
