@@ -1025,10 +1025,10 @@ public class Stg3 : StgBase
 		goTmp = GameObject.Find("Bg8CloseOpenDoor(Clone)");
 		goTmp.transform.FindChild("Right").gameObject.GetComponent<TweenColor>().enabled = false;
 		goTmp.transform.FindChild("Right").gameObject.GetComponent<TweenColor>().ResetToBeginning();
-		(goTmp.transform.FindChild("Right").gameObject.GetComponent<UISprite>()).color = new Color(1, 1, 1, 1);
+		goTmp.transform.FindChild("Right").gameObject.GetComponent<UISprite>().color = new Color(1, 1, 1, 1);
 		goTmp.transform.FindChild("Left").gameObject.GetComponent<TweenColor>().enabled = false;
 		goTmp.transform.FindChild("Left").gameObject.GetComponent<TweenColor>().ResetToBeginning();
-		(goTmp.transform.FindChild("Left").gameObject.GetComponent<UISprite>()).color = new Color(1, 1, 1, 1);
+		goTmp.transform.FindChild("Left").gameObject.GetComponent<UISprite>().color = new Color(1, 1, 1, 1);
 		gcGame.setAllNotActive(false);
 		goTmp = null;
 
