@@ -484,7 +484,6 @@ public class Stg5 : StgBase
 			goTmp = GameObject.Find ("Bg5Stg5FunaYuurei(Clone)").gameObject;
 			goTmp.GetComponent<UISprite> ().color = new Color (1f, 1f, 1f, 0.3f);
 			goTmp.GetComponent<TweenScale> ().enabled = true;
-			goTmp.GetComponent<UISprite> ().color = new Color (1f, 1f, 1f, 0.3f);
 			goTmp = null;
 
 			goTmp = MyMethod.setInstantiate ("Game/Bg5/Bg5Stg5Akaname");
@@ -1188,7 +1187,6 @@ public class Stg5 : StgBase
 		twaTmp.from = 1f;
 		twaTmp.to = 0f;
 		twaTmp.duration = 2f;
-		twaTmp.enabled = true;
 		yield return new WaitForSeconds (2f);
 		gcAudio.stopYoukaiFadeOutSE (1f,false);
 		yield return new WaitForSeconds (2f);
