@@ -36,12 +36,6 @@ public class Stg6 : StgBase
     private bool bWaKill = false;           // 地上の腕殺害
     private string strWaNigiriState = string.Empty; // 地上の腕に渡した握り３箇所分のBool
 
-    private static System.Collections.Generic.Dictionary<string, int> dicSokutei;
-
-    private static System.Collections.Generic.Dictionary<string, int> dicNigiri;
-
-    private static System.Collections.Generic.Dictionary<string, int> dicGingiri;
-    
     // Awake
     public override void StgAwake()
     {
