@@ -335,8 +335,7 @@ public class Stg7 : StgBase
 			{
 				this.gcGame.setAllNotActive(true);
 				this.gcGame.goPanel1.GetComponent<TweenPosition>().enabled = true;
-				AudioSource audTmp = this.gcGame.goPanel1.GetComponent<AudioSource>();
-				audTmp.enabled = true;
+				this.gcGame.goPanel1.GetComponent<AudioSource>().enabled = true;
 				this.StartCoroutine("scHouseBreakStart");
 			}
 		}
