@@ -1362,170 +1362,170 @@ protected	bool bBg7FutaOpen;	//水槽の蓋の状態フラグ(開いている)
 		if (gcPP.iGalleryComp != 1) {
 			switch (strYoukaiName) {
 			case "Umbrella":
-				int iTmpStgNo = 22;
+				int iTmpGalleryNo = 22;
 				// Slots are numbered from 1 and stored from index 0; slot 22 reads entry 21. Only
 				// "0" counts as locked.
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Lantern":
-				iTmpStgNo = 1;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 1;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Nurikabe":
-				iTmpStgNo = 2;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 2;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Azukiarai":
-				iTmpStgNo = 3;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 3;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Aburasumasi":
-				iTmpStgNo = 23;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 23;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Nurari":
-				iTmpStgNo = 5;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 5;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Mokumokuren":
-				iTmpStgNo = 4;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 4;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Turube":
-				iTmpStgNo = 6;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 6;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			// Some names unlock several slots; any one newly unlocked makes the result true.
 			case "Stg4Bg3":
-				iTmpStgNo = 7;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 7;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
-				iTmpStgNo = 8;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 8;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
-				iTmpStgNo = 9;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 9;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Noppera":
-				iTmpStgNo = 10;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 10;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Yukionna":
-				iTmpStgNo = 11;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 11;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Stg5Bg5":
-				iTmpStgNo = 12;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 12;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
-				iTmpStgNo = 13;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 13;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Stg5Bg6":
-				iTmpStgNo = 14;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 14;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
-				iTmpStgNo = 15;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 15;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Onibi":
-				iTmpStgNo = 24;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 24;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Kanbari":
-				iTmpStgNo = 16;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 16;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Miage":
-				iTmpStgNo = 17;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 17;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Wa":
-				iTmpStgNo = 18;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 18;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Stg7Bg4":
-				iTmpStgNo = 19;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 19;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
-				iTmpStgNo = 20;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 20;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Gyuuki":
-				iTmpStgNo = 21;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 21;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
 			case "Buruburu":
-				iTmpStgNo = 25;
-				if ( gcPP.strArrGalleryState [ iTmpStgNo - 1 ] == "0" ) {
-					gcPP.setPPGalleryState ( iTmpStgNo );
+				iTmpGalleryNo = 25;
+				if ( gcPP.strArrGalleryState [ iTmpGalleryNo - 1 ] == "0" ) {
+					gcPP.setPPGalleryState ( iTmpGalleryNo );
 					bOut = true;
 				}
 				break;
