@@ -140,9 +140,8 @@ public class PPMng : MonoBehaviour {
 			initPPGalleryState();
 		}
 
-		char[] separator = { ',' };
 		// After this, the array length follows the stored string rather than iGalleryNum.
-		strArrGalleryState = PlayerPrefs.GetString("GalleryState").Split(separator);
+		strArrGalleryState = PlayerPrefs.GetString("GalleryState").Split(',');
 	}
 
 	/// <summary>
