@@ -13,8 +13,7 @@ namespace MyLibrary {
 			// static関数と言って、クラスをnewしないでも使えるという魔法関数…っぽいです。
 
             // 分割して、多次元にして、返り値に出してみる
-            string[,] splitData = SplitCsvGrid(csvtext.text);
-            return splitData;
+            return SplitCsvGrid(csvtext.text);
         }
         /// <summary> CSVデータを多次元配列で返す ※サイズ調整 </summary>
         public static string[,] SplitCsvGrid(string csvText)
