@@ -50,8 +50,7 @@ public class MemoryBubble : MonoBehaviour {
 
 
         //判定用
-        float duration = MyLibrary.MyMethod.getTwpDurationTime(twpSelf.from.x,twpSelf.to.x,twpSelf.from.y,twpSelf.to.y, 0.001f);
-        twpSelf.duration = duration;
+        twpSelf.duration = MyLibrary.MyMethod.getTwpDurationTime(twpSelf.from.x,twpSelf.to.x,twpSelf.from.y,twpSelf.to.y, 0.001f);
 
         twpSelf.enabled = true;
 
@@ -93,8 +92,7 @@ public class MemoryBubble : MonoBehaviour {
 
 
         //判定用
-        float duration = MyLibrary.MyMethod.getTwpDurationTime(twpSelf.from.x,twpSelf.to.x,twpSelf.from.y,twpSelf.to.y, 0.001f);
-        twpSelf.duration = duration;
+        twpSelf.duration = MyLibrary.MyMethod.getTwpDurationTime(twpSelf.from.x,twpSelf.to.x,twpSelf.from.y,twpSelf.to.y, 0.001f);
 
 
         // Without the reset the re-enabled tween would stay at its end and finish at once.
