@@ -32,15 +32,6 @@ public class Stg2 : StgBase {
 
 
 	//---------------------------
-	//変数定義 辞書
-	//---------------------------
-	private static Dictionary<string, int> dicRoomCorridor;
-	private static Dictionary<string, int> dicRoomWashstand;
-	private static Dictionary<string, int> dicAzukiTalk;
-
-
-
-	//---------------------------
 	//Main処理
 	//---------------------------
 	/// <summary>
