@@ -1,4 +1,4 @@
-// Issue: ads and sound do what the code asks. The ad calls reach the SDK stand-ins (stubs/Ads) and
+// Ads and sound do what the code asks. The ad calls reach the SDK stand-ins (stubs/Ads) and
 // AndroidJavaClass; the sounds play through the engine stand-in's AudioSource.
 using System.Linq;
 using AdLantis.AdSdk;

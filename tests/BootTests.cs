@@ -1,4 +1,4 @@
-// Issue: build and start. The boot, the title, the opening and the save, through example/'s tables.
+// Build and start: the boot, the title, the opening and the save, through example/'s tables.
 using UnityEngine;
 using Xunit;
 using static Tests.Play;

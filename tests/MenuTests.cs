@@ -1,4 +1,4 @@
-// Issue 3: the scenes outside the stages open from the title and do their jobs, through example/'s tables.
+// The scenes outside the stages open from the title and do their jobs, through example/'s tables.
 using System.Linq;
 using System.Reflection;
 using Example;

@@ -1,4 +1,4 @@
-// Issue 4: stages 1 and 2 played from the stage title to the clear screen through example/'s
+// Stages 1 and 2 played from the stage title to the clear screen through example/'s
 // tables and the real Stg1/Stg2 classes, and the StgBase/Item rules they rest on.
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 6: stages 5 and 6 play from the stage title to the clear screen, through example/'s tables
+// Stages 5 and 6 play from the stage title to the clear screen, through example/'s tables
 // and the real Stg5/Stg6 classes; after a normal clear they unlock their gallery entries.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 7: stage 7 plays to both endings, through example's tables and the real Stg7 and EndingMng.
+// Stage 7 plays to both endings, through example's tables and the real Stg7 and EndingMng.
 using System;
 using System.Globalization;
 using UnityEngine;
