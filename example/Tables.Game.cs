@@ -155,11 +155,10 @@ namespace Example
 			};
 
 			// The gallery cut-ins, one to three pictures sliding through, tagged for StgBase's clean-up.
-			foreach (string cutIn in new[] { "Stg1Bg8CutIn", "Stg1Bg1CutIn", "Stg2Nurikabe", "Stg2Azukiarai", "Stg3Mokumokuren",
+			foreach (string name in new[] { "Stg1Bg8CutIn", "Stg1Bg1CutIn", "Stg2Nurikabe", "Stg2Azukiarai", "Stg3Mokumokuren",
 				"Stg3Turube", "Stg3Nurari", "Stg3Aburasumasi", "Stg4Bg3", "Stg4Noppera", "Stg5Yukionna", "Stg5Bg5", "Stg5Bg6",
 				"Stg5Onibi", "Stg6Miage", "Stg6Wa", "Stg6Kanbari", "Stg7Bg4", "Stg7Buruburu", "Stg7Gyuuki" })
 			{
-				string name = cutIn;
 				int pictures = name == "Stg4Bg3" ? 3 : name == "Stg5Bg5" || name == "Stg5Bg6" || name == "Stg7Bg4" ? 2 : 1;
 				Prefabs["Game/GalleryCutIn/" + name] = () =>
 				{

@@ -78,15 +78,13 @@ namespace Example
 				Set(ending, "goPanel", panel);
 			};
 
-			foreach (string name in new[] { "EndingBg", "EndingOverRay" })
+			foreach (string picture in new[] { "EndingBg", "EndingOverRay" })
 			{
-				string picture = name;
 				Prefabs["Ending/" + picture] = () => Blank(picture, null, "Ending");
 			}
 			// The lyrics scroll up while the song plays.
-			foreach (string name in new[] { "EndingNormalString", "EndingTrueString" })
+			foreach (string lyrics in new[] { "EndingNormalString", "EndingTrueString" })
 			{
-				string lyrics = name;
 				Prefabs["Ending/" + lyrics] = () =>
 				{
 					GameObject go = Blank(lyrics, null, "Ending");
@@ -104,9 +102,8 @@ namespace Example
 				return go;
 			};
 			// The closing screen: a full-screen button whose collider opens once the words are in.
-			foreach (string name in new[] { "FinNormalBg", "FinTrueBg" })
+			foreach (string screen in new[] { "FinNormalBg", "FinTrueBg" })
 			{
-				string screen = name;
 				Prefabs["Ending/" + screen] = () =>
 				{
 					GameObject go = Blank(screen);
@@ -115,9 +112,8 @@ namespace Example
 					return go;
 				};
 			}
-			foreach (string name in new[] { "FinNormalStr", "FinTrueStr" })
+			foreach (string words in new[] { "FinNormalStr", "FinTrueStr" })
 			{
-				string words = name;
 				Prefabs["Ending/" + words] = () =>
 				{
 					GameObject go = Blank(words);

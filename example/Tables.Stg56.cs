@@ -40,9 +40,8 @@ namespace Example
 
 			// The memory scene: every part carries the Memory tag Stg6 destroys it by; the bubble
 			// maker spawns bubbles that rise on their own tween.
-			foreach (string part in new[] { "MemoryBg", "MemoryBubble", "MemoryHand1", "MemoryHand2", "KaisouComeBack", "Bubble" })
+			foreach (string name in new[] { "MemoryBg", "MemoryBubble", "MemoryHand1", "MemoryHand2", "KaisouComeBack", "Bubble" })
 			{
-				string name = part;
 				Prefabs["Game/Memory/" + name] = () =>
 				{
 					GameObject go = Blank(name, null, "Memory");
