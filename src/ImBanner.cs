@@ -48,8 +48,8 @@ public class ImBanner : MonoBehaviour
 			iBannerIssueId = IMobileSdkAdsUnityPlugin.show(
 				strSpotID,
 				IMobileSdkAdsUnityPlugin.AdType.Inline,
-				IMobileSdkAdsUnityPlugin.AdAlignPosition.Center,
-				IMobileSdkAdsUnityPlugin.AdValignPosition.Top
+				IMobileSdkAdsUnityPlugin.AdAlignPosition.CENTER,
+				IMobileSdkAdsUnityPlugin.AdValignPosition.TOP
 				);
         }
 	}

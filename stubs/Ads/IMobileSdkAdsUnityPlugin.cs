@@ -25,9 +25,8 @@ public class IMobileIconParams
 public class IMobileSdkAdsUnityPlugin
 {
 	public enum AdType { Native, BigRectangle, Inline }
-	// AdsManager writes CENTER, BOTTOM and MIDDLE; ImBanner writes Center and Top.
-	public enum AdAlignPosition { CENTER, Center }
-	public enum AdValignPosition { BOTTOM, MIDDLE, Top }
+	public enum AdAlignPosition { CENTER }
+	public enum AdValignPosition { TOP, MIDDLE, BOTTOM }
 
 	/// <summary>A registered spot.</summary>
 	public class Spot
